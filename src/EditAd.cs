@@ -382,6 +382,8 @@ namespace Welnetec.Droid
                     {
                         _mobile = "0" + _mobile;
                     }
+                    // ws_ChangeMobileNumberCompleted stores the new number from this extra.
+                    Intent.PutExtra("UserName", _mobile);
 
                     DT.WSDB ws = new DT.WSDB();
                     ws.ChangeMobileNumberCompleted += new DT.ChangeMobileNumberCompletedEventHandler(ws_ChangeMobileNumberCompleted);
@@ -403,8 +405,8 @@ namespace Welnetec.Droid
         {
             try
             {
-                // A result of 1 means the change was saved, and the user name passed in the intent
-                // is then stored in preferences. Both -1 and -2 show the same "number exists"
+                // A result of 1 means the change was saved, and the new number is then stored in
+                // preferences as the user name. Both -1 and -2 show the same "number exists"
                 // dialog. Any other result shows no dialog at all.
                 if (e.Result == 1)
                 {

@@ -533,14 +533,14 @@ namespace Welnetec.Droid
 
                     btnCancel.Click += delegate
                     {
-                        // This ends the activity and drops any edits that were not saved.
-                        Finish();
+                        // This closes just the dialog and stays on the screen.
+                        builder.Dismiss();
                     };
 
                     btnSuccess.Click += delegate
                     {
-                        // This closes just the dialog and stays on the screen.
-                        builder.Dismiss();
+                        // This ends the activity and drops any edits that were not saved.
+                        Finish();
                     };
                 }
                 else if (AlertType == "SuccessSave")

@@ -38,7 +38,7 @@ namespace Welnetec.Droid
         btnArabic.Click += btnLanguage_Click;
         btnEnglish.Click += btnLanguage_Click;
 
-        if (LngID == "1")
+        if (LngID == "2")
         {
           btnArabic.SetBackgroundColor(Android.Graphics.Color.Gray);
           btnArabic.SetTextColor(Android.Graphics.Color.White);
@@ -63,11 +63,11 @@ namespace Welnetec.Droid
       {
         if (((Button)sender).Text == Resources.GetString(Resource.String.ArabicLanguage))
         {
-          LngID = "1";
+          LngID = "2";
         }
         else
         {
-          LngID = "2";
+          LngID = "1";
         }
         WSDB ws = new WSDB();
         ws.UpdateLanguageAsync(Resources.GetString(Resource.String.ws_Username), Resources.GetString(Resource.String.ws_Password), ProfileID, LngID);

@@ -378,6 +378,10 @@ namespace Welnetec.Droid
                     {
                         strMobile = "0" + strMobile;
                     }
+                    // RegisterCompleted stores the login from these extras.
+                    Intent.PutExtra("UserName", strMobile);
+                    Intent.PutExtra("Password", txtPassword.Text.Trim());
+                    Intent.PutExtra("CountryISO", ((TelephonyManager)GetSystemService(Context.TelephonyService)).NetworkCountryIso);
 
 
                     WSDB ws = new WSDB();
@@ -546,7 +550,7 @@ namespace Welnetec.Droid
                 }
                 else if (AlertType == "ExistsEmail")
                 {
-                    lblMessage.Text = Resources.GetString(Resource.String.lblExistsUserName);
+                    lblMessage.Text = Resources.GetString(Resource.String.lblExistsEmail);
 
                     btnOk.Visibility = Android.Views.ViewStates.Visible;
                     btnOk.Text = Resources.GetString(Resource.String.lblClose);

@@ -1,0 +1,3 @@
+namespace Welnetec.Droid.BL
+{
+}
