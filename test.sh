@@ -1,7 +1,6 @@
 #!/usr/bin/env bash
-# Builds the app and the stand-ins (tests follow).
+# Builds the app, the stand-ins and the tests, and runs the tests under Mono.
 set -e
 cd "$(dirname "$0")"
-for p in src/App.csproj stubs/android/host/Phone.csproj stubs/wsdb/Wsdb.csproj; do
-  dotnet build -nologo -v q -clp:ErrorsOnly "$p"
-done
+dotnet build -nologo -v q -clp:ErrorsOnly tests/Tests.csproj
+mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net452/xunit.console.exe tests/bin/Debug/net48/Tests.dll "$@"
