@@ -221,7 +221,7 @@ namespace Welnetec.Droid
           AlertDialog("WrongPassword");
         }
       }
-      catch (Exception ex) { }
+      catch (Exception ex) { AlertDialog("Error"); }
     }
     private void BtnForgotPass_Click(object sender, EventArgs e)
     {

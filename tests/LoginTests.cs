@@ -101,6 +101,18 @@ public class LoginTests : PhoneTest
     }
 
     [Fact]
+    public void LoginWithoutTheServiceSaysSomethingWentWrong()
+    {
+        Start<Login>("LngID=1");
+        Type("etxMobile", "791234567");
+        Type("etxPassword", "pass123");
+        Offline();
+        Click("btnLogin");
+        Assert.Equal(S(Resource.String.MsgError), Message);
+        Assert.Equal("Login", TopName);
+    }
+
+    [Fact]
     public void ForgotPasswordOpensResetPassword()
     {
         Start<Login>("LngID=1");

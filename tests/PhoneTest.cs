@@ -32,6 +32,9 @@ public abstract class PhoneTest : IDisposable
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
     }
 
+    /// <summary>Points the app's web service calls from now on at a port where nothing listens.</summary>
+    protected static void Offline() => Environment.SetEnvironmentVariable("WSDB_PORT", (++port).ToString());
+
     protected Wsdb.Data Data => Server.Service.Data;
     protected Wsdb.Profile Profile(string id) => Data.Profiles.Find(p => p.ID == id);
 
