@@ -10,6 +10,7 @@ namespace Welnetec.Droid
   using System;
   using System.Collections.Generic;
   using Welnetec.Droid.DT;
+  using Xamarin.Essentials;
 
   [Activity(Label = "@string/Login", Theme = "@android:style/Theme.Holo.Light.NoActionBar", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
   public class Login : Activity
@@ -123,7 +124,7 @@ namespace Welnetec.Droid
 
         SetUserCountryInfo();
       }
-      catch (Exception ex) { }
+      catch (Exception ex) { AlertDialog("Error"); }
     }
     private void sCountryCode_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
     {
@@ -201,7 +202,7 @@ namespace Welnetec.Droid
           TelephonyManager tM = (TelephonyManager)GetSystemService(Context.TelephonyService);
           ISharedPreferencesEditor Pref = Application.Context.GetSharedPreferences("WelnetecApp", FileCreationMode.Private).Edit();
           Pref.PutString("Welnetec:UserName", etxMobile.Text);
-          Pref.PutString("Welnetec:Password", etxPassword.Text);
+          SecureStorage.SetAsync("Welnetec:Password", etxPassword.Text);
           Pref.PutString("Welnetec:CountryISO", tM.NetworkCountryIso);
           Pref.Commit();
           LngID = e.Result.LngID;

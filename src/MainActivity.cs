@@ -21,6 +21,8 @@ using Java.Net;
 using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 
+using Xamarin.Essentials;
+
 using Welnetec.Droid.DT;
 using Welnetec.Droid.BL;
 
@@ -35,15 +37,16 @@ namespace Welnetec.Droid
             base.OnCreate (bundle);                        
             LoadStartPage();
         }
-        private void LoadStartPage()
+        private async void LoadStartPage()
         {
             try
             {
-                // Credentials, language and country code share the private "WelnetecApp"
-                // preferences file, which the log-out in Options also rewrites.
+                // User name, language and country code share the private "WelnetecApp"
+                // preferences file, which the log-out in Options also rewrites; the password is
+                // kept in the secure storage.
                 ISharedPreferences accountDetails = Application.Context.GetSharedPreferences("WelnetecApp", FileCreationMode.Private);
                 string UserName = accountDetails.GetString("Welnetec:UserName", null);
-                string Password = accountDetails.GetString("Welnetec:Password", null);
+                string Password = await SecureStorage.GetAsync("Welnetec:Password");
                 string LngCode = accountDetails.GetString("Welnetec:CountryISO", null);
                 LngID = accountDetails.GetString("Welnetec:LngID", null);
 
@@ -92,8 +95,8 @@ namespace Welnetec.Droid
             try
             {
                 // Only a ReturnValue of exactly "1" counts as success; any other value, including
-                // a rejected stored password, leads to Welcome.
-                if (e.Result.ReturnValue == "1")
+                // a rejected stored password, and a failed call lead to Welcome.
+                if (e.Error == null && e.Result.ReturnValue == "1")
                 {
                     // The language stored on the server replaces the locally saved one for this
                     // session only; it is not written back to preferences.
@@ -107,9 +110,8 @@ namespace Welnetec.Droid
                 else
                 {
                     ISharedPreferences accountDetails = Application.Context.GetSharedPreferences("WelnetecApp", FileCreationMode.Private);
-                    // This local hides the LngID field, so the field keeps its earlier value here
-                    // and a null read passes null into InitializeCulture and the Welcome extra.
-                    string LngID = accountDetails.GetString("Welnetec:LngID", null);
+                    // Without a stored language the field's default ("2") is used.
+                    string LngID = accountDetails.GetString("Welnetec:LngID", this.LngID);
                     InitializeCulture(LngID);
                     var intent = new Intent(this, typeof(Welcome));
                     intent.PutExtra("LngID", LngID);

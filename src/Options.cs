@@ -22,6 +22,7 @@ using Java.Net;
 
 using Welnetec.Droid.DT;
 using Welnetec.Droid.BL;
+using Xamarin.Essentials;
 
 namespace Welnetec.Droid
 {
@@ -299,13 +300,14 @@ namespace Welnetec.Droid
                     btnBottom.Text = Resources.GetString(Resource.String.BtnYes);
                     btnBottom.Click += delegate
                     {
-                        // Log-out blanks the stored credentials with empty strings but leaves the
-                        // saved LngID, so the Welcome screen and next launch keep the chosen
-                        // language.
+                        // Log-out blanks the stored credentials with empty strings and removes the
+                        // password from the secure storage, but leaves the saved LngID, so the
+                        // Welcome screen and next launch keep the chosen language.
                         var editor = Android.App.Application.Context.GetSharedPreferences("WelnetecApp", FileCreationMode.Private).Edit();
                         editor.PutString("Welnetec:UserName", "");
                         editor.PutString("Welnetec:Password", "");
                         editor.PutString("Welnetec:CountryISO", "");
+                        SecureStorage.Remove("Welnetec:Password");
                         // Commit writes synchronously, so the cleared values are on disk before
                         // Welcome starts.
                         editor.Commit();

@@ -12,6 +12,7 @@ using Welnetec.Droid.DT;
 
 using Plugin.Geolocator;
 using Android.Telephony;
+using Xamarin.Essentials;
 
 
 namespace Welnetec.Droid
@@ -209,7 +210,7 @@ namespace Welnetec.Droid
                 SetUserCountryInfo();
                 
             }
-            catch (Exception excp) { }
+            catch (Exception excp) { Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show(); }
         }
 
         void sCountryCode_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
@@ -339,6 +340,11 @@ namespace Welnetec.Droid
                     rgpGender.RequestFocus();
                     strError = Resources.GetString(Resource.String.lblInvalidGender);
                 }
+                else if (!DT_Validator.IsValidPassword(txtPassword.Text.Trim()))
+                {
+                    txtPassword.RequestFocus();
+                    AlertDialog("InvalidPassword");
+                }
                 else
                 {
 
@@ -427,7 +433,7 @@ namespace Welnetec.Droid
                 {
                     ISharedPreferencesEditor editor = Android.App.Application.Context.GetSharedPreferences("WelnetecApp", FileCreationMode.Private).Edit();
                     editor.PutString("Welnetec:UserName", Intent.GetStringExtra("UserName"));
-                    editor.PutString("Welnetec:Password", Intent.GetStringExtra("Password"));
+                    SecureStorage.SetAsync("Welnetec:Password", Intent.GetStringExtra("Password"));
                     editor.PutString("Welnetec:CountryISO", Intent.GetStringExtra("CountryISO"));
                  
                     editor.Commit();
@@ -454,7 +460,7 @@ namespace Welnetec.Droid
                     AlertDialog("ExistsMobileNo");
                 }
             }
-            catch (Exception excp) { }
+            catch (Exception excp) { Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show(); }
         }
 
 

@@ -155,6 +155,7 @@ namespace Welnetec.Droid
             }
             catch (Exception)
             {
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Short).Show();
             }
         }
         private void sCountryCode_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
@@ -251,6 +252,7 @@ namespace Welnetec.Droid
             }
             catch (Exception)
             {
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Short).Show();
             }
         }
         private void ImbToolBarBack_Click(object sender, EventArgs e)

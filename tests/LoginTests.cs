@@ -17,9 +17,11 @@ public class LoginTests : PhoneTest
     [Theory]
     [InlineData(null, null, "2")]         // no stored login: Welcome, in the default language
     [InlineData("0791234567", "wrong", "1")] // a stored login the service refuses: Welcome, in the stored language
-    public void LaunchWithoutAValidLoginOpensWelcome(string mobile, string password, string lngID)
+    [InlineData("0791234567", "pass123", "1", true)] // the service can't be reached: Welcome
+    public void LaunchWithoutAValidLoginOpensWelcome(string mobile, string password, string lngID, bool offline = false)
     {
         if (mobile != null) StoreLogin(mobile, password, lngID);
+        if (offline) Offline();
         Start<MainActivity>();
         Assert.Equal("Welcome", TopName);
         Assert.Equal(lngID, Extra("LngID"));
@@ -38,7 +40,8 @@ public class LoginTests : PhoneTest
         AssertTop<SearchAdsLevel1>();
         Assert.Single(Phone.Activities);
         Assert.Equal("791234567", Pref("UserName"));
-        Assert.Equal("pass123", Pref("Password"));
+        Assert.Null(Pref("Password"));
+        Assert.Equal("pass123", Secret("Password"));
         Assert.Equal("jo", Pref("CountryISO"));
     }
 
@@ -110,6 +113,9 @@ public class LoginTests : PhoneTest
         Click("btnLogin");
         Assert.Equal(S(Resource.String.MsgError), Message);
         Assert.Equal("Login", TopName);
+        Phone.Reset();
+        Start<Login>("LngID=1"); // the country list can't be had either
+        Assert.Equal(S(Resource.String.MsgError), Message);
     }
 
     [Fact]

@@ -40,6 +40,7 @@ public class OptionsTests : PhoneTest
         Assert.Equal("Welcome", TopName);
         Assert.Equal("", Pref("UserName"));
         Assert.Equal("", Pref("Password"));
+        Assert.Null(Secret("Password"));
         Assert.Equal("1", Pref("LngID"));
         Phone.Reset();
         Start<MainActivity>();

@@ -55,12 +55,14 @@ public abstract class PhoneTest : IDisposable
     /// <summary>Stores a login as Login does (mobile, password, SIM country, optionally the language).</summary>
     protected static void StoreLogin(string mobile = "0791234567", string password = "pass123", string lngID = null)
     {
+        Xamarin.Essentials.SecureStorage.SetAsync("Welnetec:Password", password).Wait();
         var e = Application.Context.GetSharedPreferences("WelnetecApp", 0).Edit();
-        e.PutString("Welnetec:UserName", mobile).PutString("Welnetec:Password", password).PutString("Welnetec:CountryISO", "jo");
+        e.PutString("Welnetec:UserName", mobile).PutString("Welnetec:CountryISO", "jo");
         if (lngID != null) e.PutString("Welnetec:LngID", lngID);
         e.Commit();
     }
 
+    protected static string Secret(string key) => Xamarin.Essentials.SecureStorage.GetAsync("Welnetec:" + key).Result;
     protected static string Pref(string key) => Application.Context.GetSharedPreferences("WelnetecApp", 0).GetString("Welnetec:" + key, null);
     protected static string S(int id) => Application.Context.Resources.GetString(id);
     protected static string Text(string id) => Phone.Text(id);

@@ -33,7 +33,8 @@ public class RegisterTests : PhoneTest
         Assert.Equal("1", p.GenderID);
         Assert.Equal((System.DateTime.Now.Year - 20) + "-03-07", p.Birthday);
         Assert.Equal("0771234567", Pref("UserName"));
-        Assert.Equal("abc123", Pref("Password"));
+        Assert.Null(Pref("Password"));
+        Assert.Equal("abc123", Secret("Password"));
         Assert.Equal("jo", Pref("CountryISO"));
         Android.Host.Phone.Reset();
         Start<MainActivity>();
@@ -71,6 +72,9 @@ public class RegisterTests : PhoneTest
         Expect(Resource.String.lblInvalidBirthDate);
         Select("spMonthOfBirth", 3);
         Expect(Resource.String.lblInvalidGender);
+        Click("rbtMale");
+        Click("btnRegister");
+        Assert.Equal(S(Resource.String.lblInvalidPassword), Message);
         Assert.Equal(2, Data.Profiles.Count);
     }
 
@@ -86,6 +90,27 @@ public class RegisterTests : PhoneTest
         Assert.Equal("Register", TopName);
         Assert.Equal(2, Data.Profiles.Count);
         Assert.Null(Pref("UserName"));
+    }
+
+    [Theory]
+    [InlineData(typeof(Register))]
+    [InlineData(typeof(ResetPassword))]
+    public void CountryListWithoutTheServiceSaysSomethingWentWrong(System.Type screen)
+    {
+        Offline();
+        Android.Host.Phone.Start(screen, new System.Collections.Generic.Dictionary<string, string> { { "LngID", "1" } });
+        Run();
+        Assert.Equal(S(Resource.String.MsgError), LastToast);
+    }
+
+    [Fact]
+    public void RegisterWithoutTheServiceSaysSomethingWentWrong()
+    {
+        FillRegister();
+        Offline();
+        Click("btnRegister");
+        Assert.Equal(S(Resource.String.MsgError), LastToast);
+        Assert.Equal("Register", TopName);
     }
 
     [Fact]
@@ -132,6 +157,17 @@ public class RegisterTests : PhoneTest
         Assert.Equal(reset, Profile("1").Password != "pass123");
         Click("btnAddNew");
         Assert.Equal(reset ? null : "ResetPassword", TopName);
+    }
+
+    [Fact]
+    public void ResetPasswordWithoutTheServiceSaysSomethingWentWrong()
+    {
+        Start<ResetPassword>("LngID=1");
+        Type("etxMobileOrEmail", "791234567");
+        Offline();
+        Click("btnResetPass");
+        Assert.Equal(S(Resource.String.MsgError), LastToast);
+        Assert.Null(Message);
     }
 
     [Fact]

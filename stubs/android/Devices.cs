@@ -1,7 +1,14 @@
-// Stand-in for the phone's devices (SIM, GPS) of the Android platform and for the Plugin.Geolocator package, fed by environment variables.
+// Stand-in for the phone's devices (SIM, GPS, keystore) of the Android platform and for the Plugin.Geolocator package and
+// Xamarin.Essentials' SecureStorage (both need a device), fed by environment variables and the phone's data folder.
 using System;
 using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
+using Android.Content;
+using Android.Host;
 using Plugin.Geolocator.Abstractions;
 
 namespace Android.Telephony
@@ -67,5 +74,54 @@ namespace Plugin.Geolocator.Abstractions
     {
         public double Latitude { get; set; }
         public double Longitude { get; set; }
+    }
+}
+
+namespace Xamarin.Essentials
+{
+    // Values are kept AES-encrypted in the "SecureStorage" preferences, under a key that the
+    // keystore stand-in (a file in the phone's data folder) holds.
+    public static class SecureStorage
+    {
+        static readonly ISharedPreferences Store = new SharedPreferences("SecureStorage");
+
+        static Aes Cipher()
+        {
+            var file = Path.Combine(Phone.DataDir, "keystore");
+            var aes = Aes.Create();
+            if (File.Exists(file)) aes.Key = File.ReadAllBytes(file);
+            else { Directory.CreateDirectory(Phone.DataDir); File.WriteAllBytes(file, aes.Key); }
+            return aes;
+        }
+
+        public static Task SetAsync(string key, string value)
+        {
+            using (var aes = Cipher())
+            {
+                var plain = Encoding.UTF8.GetBytes(value);
+                var sealedValue = aes.IV.Concat(aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length)).ToArray();
+                Store.Edit().PutString(key, Convert.ToBase64String(sealedValue)).Commit();
+            }
+            return Task.CompletedTask;
+        }
+
+        public static Task<string> GetAsync(string key)
+        {
+            var stored = Store.GetString(key, null);
+            if (stored == null) return Task.FromResult<string>(null);
+            var sealedValue = Convert.FromBase64String(stored);
+            using (var aes = Cipher())
+            {
+                aes.IV = sealedValue.Take(16).ToArray();
+                return Task.FromResult(Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(sealedValue, 16, sealedValue.Length - 16)));
+            }
+        }
+
+        public static bool Remove(string key)
+        {
+            bool had = Store.GetString(key, null) != null;
+            Store.Edit().PutString(key, null).Commit();
+            return had;
+        }
     }
 }
