@@ -313,9 +313,9 @@ namespace Welnetec.Droid
                         intent.PutExtra("LngID", LngID);
                         intent.PutExtra("ProfileID", ProfileID);
                         StartActivity(intent);
-                        // Only this Options screen is finished; screens beneath it in the back
-                        // stack stay open.
-                        Finish();
+                        // Options and the logged-in screens beneath it in the back stack are all
+                        // finished, so back on Welcome cannot reach them.
+                        FinishAffinity();
                     };
                 }
                 builder.Show();

@@ -47,6 +47,18 @@ public class OptionsTests : PhoneTest
     }
 
     [Fact]
+    public void LogOutLeavesNoLoggedInScreenBehindWelcome()
+    {
+        Start<SearchAdsLevel1>("LngID=1", "ProfileID=1");
+        Click("btnOptions");
+        Click("btnLogOut");
+        Click("btnBottom"); // Yes
+        Assert.Equal("Welcome", TopName);
+        Back();
+        Assert.Null(TopName);
+    }
+
+    [Fact]
     public void LanguageArabicUpdatesServerAndPreferenceAndOpensHomeInArabic()
     {
         Start<Language>("LngID=1", "ProfileID=1");
