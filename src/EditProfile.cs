@@ -555,6 +555,18 @@ namespace Welnetec.Droid
                         Finish();
                     };
                 }
+                else if (AlertType == "FaildSave")
+                {
+                    txtMsg.Text = Resources.GetString(Resource.String.MsgError);
+                    btnConfirm.Visibility = Android.Views.ViewStates.Visible;
+                    btnConfirm.Text = Resources.GetString(Resource.String.Ok);
+
+                    btnConfirm.Click += delegate
+                    {
+                        // After a failed save, OK stays on the screen with the edits kept.
+                        builder.Dismiss();
+                    };
+                }
 
                 builder.Show();
             }

@@ -142,6 +142,18 @@ public class AccountTests : PhoneTest
     }
 
     [Fact]
+    public void EditProfileSaysWhenTheServerRefusesTheSave()
+    {
+        Start<EditProfile>("LngID=1", "ProfileID=1");
+        Data.Profiles.Remove(Profile("1"));
+        Click("imbToolBarSave");
+        Assert.Equal(S(Resource.String.MsgError), Message);
+        Click("btnConfirm");
+        Assert.Equal("EditProfile", TopName);
+        Assert.Null(Phone.Dialog);
+    }
+
+    [Fact]
     public void EditProfileValidatesTheFieldsInFormOrder()
     {
         Start<EditProfile>("LngID=1", "ProfileID=1");
