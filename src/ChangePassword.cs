@@ -141,7 +141,7 @@ namespace Welnetec.Droid
                }
 
            }
-           catch { }
+           catch { Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Short).Show(); }
        }
        #endregion
 

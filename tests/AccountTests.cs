@@ -97,6 +97,16 @@ public class AccountTests : PhoneTest
     }
 
     [Fact]
+    public void ChangePasswordWithoutTheServiceSaysSomethingWentWrong()
+    {
+        Start<ChangePassword>("LngID=1", "ProfileID=1");
+        Offline();
+        ChangePassword("pass123", "abc456", "abc456");
+        Assert.Equal(S(Resource.String.MsgError), LastToast);
+        Assert.Equal("ChangePassword", TopName);
+    }
+
+    [Fact]
     public void ChangePasswordValidatesInOrderAndRefusesAWrongCurrentPassword()
     {
         Start<ChangePassword>("LngID=1", "ProfileID=1");
