@@ -215,7 +215,7 @@ namespace Welnetec.Droid
                }
                else if (AlertType == "SuccessSave")
                {
-                   txtHeadline.Text = Resources.GetString(Resource.String.OtherError);
+                   txtHeadline.Text = Resources.GetString(Resource.String.AlertType_Information);
                    txtMessage.Text = Resources.GetString(Resource.String.SuccessfulChangePassword);
                    Button2.Visibility = ViewStates.Visible;
                    Button2.Text = Resources.GetString(Resource.String.ButtonOk);
