@@ -92,7 +92,7 @@ namespace Welnetec.Droid
           StartActivity(intent);
         }
       }
-      catch (Exception ex) { }
+      catch (Exception ex) { Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show(); }
     }
     private void InitializeCulture(string LngID) // Re-set your App Content Language
     {
