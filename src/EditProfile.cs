@@ -242,7 +242,7 @@ namespace Welnetec.Droid
             }
             catch (Exception ex)
             {
-
+                AlertDialog("FaildSave");
             }
         }
         #endregion
@@ -472,12 +472,16 @@ namespace Welnetec.Droid
             try
             {
                 // Success needs exactly one affected row and a returned value equal to this
-                // ProfileID. Any other ReturnAffected shows the failure alert type.
+                // ProfileID. Anything else, or a failed call, shows the failure alert type.
                 if (e.Result.ReturnAffected == 1)
                 {
                     if (e.Result.ReturnValue.ToString() == ProfileID)
                     {
                         AlertDialog("SuccessSave");
+                    }
+                    else
+                    {
+                        AlertDialog("FaildSave");
                     }
                 }
                 else
@@ -488,7 +492,7 @@ namespace Welnetec.Droid
             }
             catch (Exception ex)
             {
-
+                AlertDialog("FaildSave");
             }
         }
         #endregion
