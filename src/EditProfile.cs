@@ -153,7 +153,7 @@ namespace Welnetec.Droid
                     spCountry.PerformClick();
                     Msg = Resources.GetString(Resource.String.ErrorCountry);
                 }
-                else if (spCity.SelectedItemPosition == 0)
+                else if (spCity.SelectedItemPosition <= 0)
                 {
                     spCity.PerformClick();
                     Msg = Resources.GetString(Resource.String.ErrorCity);
