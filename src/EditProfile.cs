@@ -402,6 +402,8 @@ namespace Welnetec.Droid
                 if (e.Position != 0)
                 {
                     DT_Countries Country = lstCountry[e.Position - 1];
+                    // The old country's cities go at once, so none can be saved with the new country.
+                    FindViewById<Spinner>(Resource.Id.spCity).Adapter = null;
                     WSDB WS = new WSDB();
                     WS.GetCitiesAsync(Resources.GetString(Resource.String.WSNameSpace), Resources.GetString(Resource.String.WSUserPASS), Country.CountryID, LngID);
                     WS.GetCitiesCompleted += Ws_GetCitiesCompleted;
