@@ -64,7 +64,7 @@ namespace Welnetec.Droid
                 // profile loading depend on this.
                 lstDay.Add(Resources.GetString(Resource.String.Day));
                 // Days 1 to 31 are listed for every month. No check here ties the day to the
-                // chosen month.
+                // chosen month; the save does.
                 for (int i = 1; i <= 31; i++)
                 {
                     lstDay.Add(i.ToString());
@@ -168,10 +168,11 @@ namespace Welnetec.Droid
                     spNationality.PerformClick();
                     Msg = Resources.GetString(Resource.String.ErrorNationality);
                 }
-                else if (spDay.SelectedItemPosition == 0 || spMonth.SelectedItemPosition == 0 || spYear.SelectedItemPosition == 0)
+                else if (spDay.SelectedItemPosition == 0 || spMonth.SelectedItemPosition == 0 || spYear.SelectedItemPosition == 0
+                         || spDay.SelectedItemPosition > DateTime.DaysInMonth(Convert.ToInt32(spYear.SelectedItem), spMonth.SelectedItemPosition))
                 {
                     // Of the three date parts, the first one missing opens, in order day, month,
-                    // year.
+                    // year. A day past the month's end (such as 31 April) opens none.
                     if (spDay.SelectedItemPosition == 0)
                     {
                         spDay.PerformClick();
