@@ -64,7 +64,7 @@ namespace Welnetec.Droid
                 // profile loading depend on this.
                 lstDay.Add(Resources.GetString(Resource.String.Day));
                 // Days 1 to 31 are listed for every month. No check here ties the day to the
-                // chosen month.
+                // chosen month; the save does.
                 for (int i = 1; i <= 31; i++)
                 {
                     lstDay.Add(i.ToString());
@@ -153,7 +153,7 @@ namespace Welnetec.Droid
                     spCountry.PerformClick();
                     Msg = Resources.GetString(Resource.String.ErrorCountry);
                 }
-                else if (spCity.SelectedItemPosition == 0)
+                else if (spCity.SelectedItemPosition <= 0)
                 {
                     spCity.PerformClick();
                     Msg = Resources.GetString(Resource.String.ErrorCity);
@@ -168,10 +168,11 @@ namespace Welnetec.Droid
                     spNationality.PerformClick();
                     Msg = Resources.GetString(Resource.String.ErrorNationality);
                 }
-                else if (spDay.SelectedItemPosition == 0 || spMonth.SelectedItemPosition == 0 || spYear.SelectedItemPosition == 0)
+                else if (spDay.SelectedItemPosition == 0 || spMonth.SelectedItemPosition == 0 || spYear.SelectedItemPosition == 0
+                         || spDay.SelectedItemPosition > DateTime.DaysInMonth(Convert.ToInt32(spYear.SelectedItem), spMonth.SelectedItemPosition))
                 {
                     // Of the three date parts, the first one missing opens, in order day, month,
-                    // year.
+                    // year. A day past the month's end (such as 31 April) opens none.
                     if (spDay.SelectedItemPosition == 0)
                     {
                         spDay.PerformClick();
@@ -242,7 +243,7 @@ namespace Welnetec.Droid
             }
             catch (Exception ex)
             {
-
+                AlertDialog("FaildSave");
             }
         }
         #endregion
@@ -402,6 +403,8 @@ namespace Welnetec.Droid
                 if (e.Position != 0)
                 {
                     DT_Countries Country = lstCountry[e.Position - 1];
+                    // The old country's cities go at once, so none can be saved with the new country.
+                    FindViewById<Spinner>(Resource.Id.spCity).Adapter = null;
                     WSDB WS = new WSDB();
                     WS.GetCitiesAsync(Resources.GetString(Resource.String.WSNameSpace), Resources.GetString(Resource.String.WSUserPASS), Country.CountryID, LngID);
                     WS.GetCitiesCompleted += Ws_GetCitiesCompleted;
@@ -472,12 +475,16 @@ namespace Welnetec.Droid
             try
             {
                 // Success needs exactly one affected row and a returned value equal to this
-                // ProfileID. Any other ReturnAffected shows the failure alert type.
+                // ProfileID. Anything else, or a failed call, shows the failure alert type.
                 if (e.Result.ReturnAffected == 1)
                 {
                     if (e.Result.ReturnValue.ToString() == ProfileID)
                     {
                         AlertDialog("SuccessSave");
+                    }
+                    else
+                    {
+                        AlertDialog("FaildSave");
                     }
                 }
                 else
@@ -488,7 +495,7 @@ namespace Welnetec.Droid
             }
             catch (Exception ex)
             {
-
+                AlertDialog("FaildSave");
             }
         }
         #endregion
@@ -553,6 +560,18 @@ namespace Welnetec.Droid
                     {
                         // After a successful save, OK closes the screen.
                         Finish();
+                    };
+                }
+                else if (AlertType == "FaildSave")
+                {
+                    txtMsg.Text = Resources.GetString(Resource.String.MsgError);
+                    btnConfirm.Visibility = Android.Views.ViewStates.Visible;
+                    btnConfirm.Text = Resources.GetString(Resource.String.Ok);
+
+                    btnConfirm.Click += delegate
+                    {
+                        // After a failed save, OK stays on the screen with the edits kept.
+                        builder.Dismiss();
                     };
                 }
 

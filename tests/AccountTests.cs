@@ -97,6 +97,16 @@ public class AccountTests : PhoneTest
     }
 
     [Fact]
+    public void ChangePasswordWithoutTheServiceSaysSomethingWentWrong()
+    {
+        Start<ChangePassword>("LngID=1", "ProfileID=1");
+        Offline();
+        ChangePassword("pass123", "abc456", "abc456");
+        Assert.Equal(S(Resource.String.MsgError), LastToast);
+        Assert.Equal("ChangePassword", TopName);
+    }
+
+    [Fact]
     public void ChangePasswordValidatesInOrderAndRefusesAWrongCurrentPassword()
     {
         Start<ChangePassword>("LngID=1", "ProfileID=1");
@@ -139,6 +149,18 @@ public class AccountTests : PhoneTest
             new[] { p.FirstName, p.LastName, p.CountryID, p.CityID, p.Region, p.NationalityID, p.Birthday, p.GenderID });
         Click("btnConfirm");
         Assert.Null(TopName);
+    }
+
+    [Fact]
+    public void EditProfileSaysWhenTheServerRefusesTheSave()
+    {
+        Start<EditProfile>("LngID=1", "ProfileID=1");
+        Data.Profiles.Remove(Profile("1"));
+        Click("imbToolBarSave");
+        Assert.Equal(S(Resource.String.MsgError), Message);
+        Click("btnConfirm");
+        Assert.Equal("EditProfile", TopName);
+        Assert.Null(Phone.Dialog);
     }
 
     [Fact]
