@@ -297,7 +297,7 @@ namespace Welnetec.Droid
             }
             catch (Exception ex)
             {
-
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
         }
 
@@ -389,7 +389,7 @@ namespace Welnetec.Droid
             }
             catch (Exception ex)
             {
-
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
         }
         #endregion
@@ -464,7 +464,7 @@ namespace Welnetec.Droid
             }
             catch (Exception ex)
             {
-
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
         }
         #endregion

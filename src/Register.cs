@@ -316,7 +316,8 @@ namespace Welnetec.Droid
                     strError = Resources.GetString(Resource.String.lblInvalidMobileFormat);
 
                 }
-                else if (spYearOfBirth.SelectedItemPosition == 0 || spMonthOfBirth.SelectedItemPosition == 0 || spDayOfBirth.SelectedItemPosition == 0)
+                else if (spYearOfBirth.SelectedItemPosition == 0 || spMonthOfBirth.SelectedItemPosition == 0 || spDayOfBirth.SelectedItemPosition == 0
+                         || spDayOfBirth.SelectedItemPosition > DateTime.DaysInMonth(Convert.ToInt32(spYearOfBirth.SelectedItem), spMonthOfBirth.SelectedItemPosition))
                 {
 
                     if (spYearOfBirth.SelectedItemPosition == 0)

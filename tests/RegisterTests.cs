@@ -70,6 +70,10 @@ public class RegisterTests : PhoneTest
         Select("spDayOfBirth", 7);
         Select("spYearOfBirth", 1);
         Expect(Resource.String.lblInvalidBirthDate);
+        Select("spMonthOfBirth", 2);
+        Select("spDayOfBirth", 30);
+        Expect(Resource.String.lblInvalidBirthDate); // 30 February
+        Select("spDayOfBirth", 7);
         Select("spMonthOfBirth", 3);
         Expect(Resource.String.lblInvalidGender);
         Click("rbtMale");
@@ -95,6 +99,7 @@ public class RegisterTests : PhoneTest
     [Theory]
     [InlineData(typeof(Register))]
     [InlineData(typeof(ResetPassword))]
+    [InlineData(typeof(EditProfile))]
     public void CountryListWithoutTheServiceSaysSomethingWentWrong(System.Type screen)
     {
         Offline();
