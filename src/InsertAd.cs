@@ -118,7 +118,7 @@ namespace Welnetec.Droid
           StartActivity(intent);
         }
       }
-      catch (Exception ex) { }
+      catch (Exception ex) { AlertDialog("FailedSave"); }
     }
     private void SaveAd()
     {
@@ -179,7 +179,7 @@ namespace Welnetec.Droid
           AlertDialog("FailedSave");
         }
       }
-      catch (Exception ex) { }
+      catch (Exception ex) { AlertDialog("FailedSave"); }
     }
     public void AlertDialog(string AlertType)
     {

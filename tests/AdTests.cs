@@ -89,6 +89,21 @@ public class AdTests : PhoneTest
     }
 
     [Fact]
+    public void InsertAdReportsAFailedSaveWhenTheServiceFails()
+    {
+        OpenInsertAd();
+        Type("etxTitle", "Bike");
+        Type("etxDescription", "Red");
+        Data.Ads = null; // the service fails while storing the ad
+        Click("imbToolBarSave");
+        Assert.Equal(S(Resource.String.InsertAdFail), Message);
+        Back();
+        Offline();
+        Click("imbToolBarSave");
+        Assert.Equal(S(Resource.String.InsertAdFail), Message);
+    }
+
+    [Fact]
     public void EditAdUpdatesTheAdAndReturnsToMyAds()
     {
         Start<ProfileAds>("LngID=1", "ProfileID=1", "DMLType=1");
