@@ -129,7 +129,7 @@ namespace Welnetec.Droid
                { AlertDialog("FaildSave"); }
 
            }
-           catch { }
+           catch { AlertDialog("FaildSave"); }
        }
 
        #endregion
@@ -208,6 +208,13 @@ namespace Welnetec.Droid
                        newIntent.PutExtra("DMLType", "2");
                        StartActivity(newIntent);
                    };
+               }
+               else if (AlertType == "FaildSave")
+               {
+                   txtMessage.Text = Resources.GetString(Resource.String.MsgError);
+                   Button2.Visibility = ViewStates.Visible;
+                   Button2.Text = Resources.GetString(Resource.String.ButtonOk);
+                   Button2.Click += (object e, EventArgs s) => builder.Dismiss();
                }
 
                builder.Show();

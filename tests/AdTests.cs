@@ -170,4 +170,18 @@ public class AdTests : PhoneTest
         Assert.Null(Phone.Dialog);
         Assert.Equal(new DateTime(2027, 1, 10), Data.Ads.Find(a => a.ID == "1").Expiry);
     }
+
+    [Fact]
+    public void RenewAdWithoutTheServiceSaysSomethingWentWrong()
+    {
+        Start<ProfileAds>("LngID=1", "ProfileID=1", "DMLType=2");
+        Item("lvAds", 0);
+        Click("rdbPack2");
+        Offline();
+        Click("imbToolBarSave");
+        Assert.Equal(S(Resource.String.MsgError), Message);
+        Click("btnNegativeButton");
+        Assert.Equal("AdsRenew", TopName);
+        Assert.Null(Phone.Dialog);
+    }
 }
