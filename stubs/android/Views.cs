@@ -220,7 +220,10 @@ namespace Android.Webkit
     public class WebView : View
     {
         internal string Data;
-        public void LoadData(string data, string mimeType, string encoding) => Data = data;
+        // As Android, which makes a data: URL of the arguments: base64 data is decoded (as UTF-8, the
+        // charset the app names); other data is read as URL text, so '#' ends it and %xx is an escape.
+        public void LoadData(string data, string mimeType, string encoding) => Data = encoding == "base64"
+            ? System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(data)) : Uri.UnescapeDataString(data.Split('#')[0]);
     }
 }
 
