@@ -82,9 +82,9 @@ namespace Welnetec.Droid
                         // right to left.
                         Details = "<html dir='rtl'>" + Details + "</html>";
                     }
-                    // LoadData takes the HTML as a string, and the mime type names utf-8 so Arabic
-                    // characters display correctly.
-                    webView.LoadData(Details, "text/html; charset=utf-8", "UTF-8");
+                    // LoadData takes the HTML base64-encoded, so that '%' and '#' in it are not read as
+                    // URL syntax, and the mime type names utf-8 so Arabic characters display correctly.
+                    webView.LoadData(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(Details)), "text/html; charset=utf-8", "base64");
                     break;
                 }
 

@@ -43,7 +43,7 @@ namespace Welnetec.Droid
                     {
                         Details = "<html dir='rtl'>" + Details + "</html>";
                     }
-                    webView.LoadData(Details, "text/html; charset=utf-8", "UTF-8");
+                    webView.LoadData(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(Details)), "text/html; charset=utf-8", "base64");
                     break;
                 }
             }

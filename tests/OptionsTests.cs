@@ -1,4 +1,5 @@
 // Jobs 5 (Options menu), 6 (Change language) and 7 (Contact us), and the Arabic locale.
+using System.Collections.Generic;
 using Android.Host;
 using Welnetec.Droid;
 using Xunit;
@@ -64,6 +65,18 @@ public class OptionsTests : PhoneTest
     {
         Start<ContactUs>("LngID=1", "ProfileID=1");
         Assert.Equal("webView WebView \"" + Data.Items.Find(i => i.ID == "1").En + "\"", WebPage);
+    }
+
+    [Theory]
+    [InlineData("ContactUs", "1")]
+    [InlineData("TermsAndConditions", "2")]
+    public void WebPagesShowPercentAndHashSignsAsSent(string screen, string itemID)
+    {
+        var page = "<p>Open 24/7, 50% off at branch #2</p>";
+        Data.Items.Find(i => i.ID == itemID).En = page;
+        Phone.Start(screen, new Dictionary<string, string> { ["LngID"] = "1" });
+        Run();
+        Assert.Equal("webView WebView \"" + page + "\"", WebPage);
     }
 
     [Fact]
