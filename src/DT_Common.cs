@@ -64,9 +64,9 @@ public class DT_Common
     public static string ft_xls = "application/vnd.ms-excel";
     public static string ft_xlsx = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
     public static string ft_ppt = "application/vnd.ms-powerpoint";
-    public static string ft_pptx = "application/vnd.openxmlformats-officedocument.presentationml.slideshow";
+    public static string ft_pptx = "application/vnd.openxmlformats-officedocument.presentationml.presentation";
     public static string ft_pps = "application/vnd.ms-powerpoint";
-    public static string ft_ppsx = "application/vnd.openxmlformats-officedocument.presentationml.presentation";
+    public static string ft_ppsx = "application/vnd.openxmlformats-officedocument.presentationml.slideshow";
     public static string ft_mdb = "application/msaccess";
     public static string ft_accdb = "application/msaccess";
 
