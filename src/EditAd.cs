@@ -180,7 +180,7 @@ namespace Welnetec.Droid
             }
             catch (System.Exception)
             {
-
+                AlertDialog("FailedSave");
             }
         }
         /// <summary>
