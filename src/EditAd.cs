@@ -347,9 +347,9 @@ namespace Welnetec.Droid
 
                 string _error = "";
                 bool _validInput = false;
-                // Position 0 means no country has been chosen. PerformClick reopens the dropdown
-                // so the user can pick one.
-                if (spCountryCode.SelectedItemPosition == 0)
+                // Position 0 means no country has been chosen (-1: the list has not loaded yet).
+                // PerformClick reopens the dropdown so the user can pick one.
+                if (spCountryCode.SelectedItemPosition <= 0)
                 {
                     spCountryCode.PerformClick();
                     _error = Resources.GetString(Resource.String.CountryCodeError);
@@ -398,7 +398,7 @@ namespace Welnetec.Droid
             }
             catch (System.Exception)
             {
-
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
         }
         private void ws_ChangeMobileNumberCompleted(object sender, DT.ChangeMobileNumberCompletedEventArgs e)
@@ -429,7 +429,7 @@ namespace Welnetec.Droid
             }
             catch (System.Exception)
             {
-
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
         }
         private void Ws_GetCountriesCompleted(object sender, DT.GetCountriesCompletedEventArgs e)
@@ -485,7 +485,7 @@ namespace Welnetec.Droid
 
                 foreach (DT.DT_Profiles item in e.Result)
                 {
-                    for (int i = 1; i <= spCountryCode.Count; i++)
+                    for (int i = 1; i < spCountryCode.Count; i++)
                     {
                         // This matches the profile's country by display text. The string must be
                         // built exactly as in Ws_GetCountriesCompleted (name, two spaces, code in
