@@ -74,7 +74,7 @@ namespace Welnetec.Droid
             }
             catch
             {
-
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
 
         }
