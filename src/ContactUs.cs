@@ -56,8 +56,8 @@ namespace Welnetec.Droid
             }
         }
         /// <summary>
-        /// This runs when the request completes; an error or null result is swallowed by the catch,
-        /// leaving the web view blank.
+        /// This runs when the request completes; on an error or null result the catch says that
+        /// something went wrong, and the web view stays blank.
         /// </summary>
         void ws_GetItemsCompleted(object sender, GetItemsCompletedEventArgs e)
         {
@@ -91,6 +91,7 @@ namespace Welnetec.Droid
             }
             catch (Exception Ex)
             {
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
         }
         void imbToolBarBack_Click(object sender, EventArgs e)

@@ -472,7 +472,7 @@ namespace Welnetec.Droid
             }
             catch (System.Exception)
             {
-
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
         }
         private void Ws_GetProfileCompleted(object sender, DT.GetProfileCompletedEventArgs e)
@@ -516,7 +516,7 @@ namespace Welnetec.Droid
             }
             catch (System.Exception)
             {
-
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
 
         }

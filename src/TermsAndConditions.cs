@@ -47,7 +47,7 @@ namespace Welnetec.Droid
                     break;
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show(); }
         }
         private void imbToolBarBack_Click(object sender, EventArgs e)
         {

@@ -79,6 +79,18 @@ public class OptionsTests : PhoneTest
         Assert.Equal("webView WebView \"" + page + "\"", WebPage);
     }
 
+    [Theory]
+    [InlineData("ContactUs")]
+    [InlineData("TermsAndConditions")]
+    [InlineData("ChangeMobileNumber")]
+    public void ScreensLoadingFromTheServiceSaySomethingWentWrongWithoutIt(string screen)
+    {
+        Offline();
+        Phone.Start(screen, new Dictionary<string, string> { ["LngID"] = "1", ["ProfileID"] = "1" });
+        Run();
+        Assert.Equal(S(Resource.String.MsgError), LastToast);
+    }
+
     [Fact]
     public void ArabicUserGetsArabicScreensAndARightToLeftContactPage()
     {
