@@ -56,8 +56,8 @@ namespace Welnetec.Droid
             }
         }
         /// <summary>
-        /// This runs when the request completes; an error or null result is swallowed by the catch,
-        /// leaving the web view blank.
+        /// This runs when the request completes; on an error or null result the catch says that
+        /// something went wrong, and the web view stays blank.
         /// </summary>
         void ws_GetItemsCompleted(object sender, GetItemsCompletedEventArgs e)
         {
@@ -82,15 +82,16 @@ namespace Welnetec.Droid
                         // right to left.
                         Details = "<html dir='rtl'>" + Details + "</html>";
                     }
-                    // LoadData takes the HTML as a string, and the mime type names utf-8 so Arabic
-                    // characters display correctly.
-                    webView.LoadData(Details, "text/html; charset=utf-8", "UTF-8");
+                    // LoadData takes the HTML base64-encoded, so that '%' and '#' in it are not read as
+                    // URL syntax, and the mime type names utf-8 so Arabic characters display correctly.
+                    webView.LoadData(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(Details)), "text/html; charset=utf-8", "base64");
                     break;
                 }
 
             }
             catch (Exception Ex)
             {
+                Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show();
             }
         }
         void imbToolBarBack_Click(object sender, EventArgs e)

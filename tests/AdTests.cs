@@ -89,6 +89,21 @@ public class AdTests : PhoneTest
     }
 
     [Fact]
+    public void InsertAdReportsAFailedSaveWhenTheServiceFails()
+    {
+        OpenInsertAd();
+        Type("etxTitle", "Bike");
+        Type("etxDescription", "Red");
+        Data.Ads = null; // the service fails while storing the ad
+        Click("imbToolBarSave");
+        Assert.Equal(S(Resource.String.InsertAdFail), Message);
+        Back();
+        Offline();
+        Click("imbToolBarSave");
+        Assert.Equal(S(Resource.String.InsertAdFail), Message);
+    }
+
+    [Fact]
     public void EditAdUpdatesTheAdAndReturnsToMyAds()
     {
         Start<ProfileAds>("LngID=1", "ProfileID=1", "DMLType=1");
@@ -154,5 +169,19 @@ public class AdTests : PhoneTest
         Assert.Equal(S(Resource.String.RequiredPackRenew), LastToast);
         Assert.Null(Phone.Dialog);
         Assert.Equal(new DateTime(2027, 1, 10), Data.Ads.Find(a => a.ID == "1").Expiry);
+    }
+
+    [Fact]
+    public void RenewAdWithoutTheServiceSaysSomethingWentWrong()
+    {
+        Start<ProfileAds>("LngID=1", "ProfileID=1", "DMLType=2");
+        Item("lvAds", 0);
+        Click("rdbPack2");
+        Offline();
+        Click("imbToolBarSave");
+        Assert.Equal(S(Resource.String.MsgError), Message);
+        Click("btnNegativeButton");
+        Assert.Equal("AdsRenew", TopName);
+        Assert.Null(Phone.Dialog);
     }
 }
