@@ -93,6 +93,9 @@ public class OptionsTests : PhoneTest
     }
 
     [Theory]
+    [InlineData("Register")]
+    [InlineData("ResetPassword")]
+    [InlineData("EditProfile")]
     [InlineData("ContactUs")]
     [InlineData("TermsAndConditions")]
     [InlineData("ChangeMobileNumber")]

@@ -96,18 +96,6 @@ public class RegisterTests : PhoneTest
         Assert.Null(Pref("UserName"));
     }
 
-    [Theory]
-    [InlineData(typeof(Register))]
-    [InlineData(typeof(ResetPassword))]
-    [InlineData(typeof(EditProfile))]
-    public void CountryListWithoutTheServiceSaysSomethingWentWrong(System.Type screen)
-    {
-        Offline();
-        Android.Host.Phone.Start(screen, new System.Collections.Generic.Dictionary<string, string> { { "LngID", "1" } });
-        Run();
-        Assert.Equal(S(Resource.String.MsgError), LastToast);
-    }
-
     [Fact]
     public void RegisterWithoutTheServiceSaysSomethingWentWrong()
     {
