@@ -52,7 +52,7 @@ namespace Welnetec.Droid
                 lvAds.Adapter = new ArrayAdapter<string>(this, Resource.Layout.SpinnerItem, Names);
                 lvAds.ItemClick += lvAds_ItemClick;
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show(); }
         }
         private void lvAds_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {

@@ -56,7 +56,7 @@ namespace Welnetec.Droid
                 lvSubCategory.Adapter = new ArrayAdapter<string>(this, Resource.Layout.SpinnerItem, Names);
                 lvSubCategory.ItemClick += lvSubCategory_ItemClick;
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { Toast.MakeText(this, Resources.GetString(Resource.String.MsgError), ToastLength.Long).Show(); }
         }
         private void lvSubCategory_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {

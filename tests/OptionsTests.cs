@@ -99,6 +99,8 @@ public class OptionsTests : PhoneTest
     [InlineData("ContactUs")]
     [InlineData("TermsAndConditions")]
     [InlineData("ChangeMobileNumber")]
+    [InlineData("SubCategory")]
+    [InlineData("ProfileAds")]
     public void ScreensLoadingFromTheServiceSaySomethingWentWrongWithoutIt(string screen)
     {
         Offline();
