@@ -151,7 +151,7 @@ namespace Welnetec.Droid
        {
            try
            {
-               var builder = new AlertDialog.Builder(this, 2131362194).Create();
+               var builder = new AlertDialog.Builder(this, Resource.Style.DialogTheme).Create();
                var ConfirmDialog = LayoutInflater.Inflate(Resource.Layout.DialogAlert, null);
                builder.SetView(ConfirmDialog);
                builder.SetCanceledOnTouchOutside(false);

@@ -41,7 +41,7 @@ namespace Welnetec.Droid
                 ImageButton imbToolBarBack = FindViewById<ImageButton>(Resource.Id.imbToolBarBack);
                 TextView lblToolBarTitle = FindViewById<TextView>(Resource.Id.lblToolBarTitle);
                 Typeface androidFont = Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.FontName));
-                lblToolBarTitle.SetTypeface(androidFont, 0);
+                lblToolBarTitle.SetTypeface(androidFont, TypefaceStyle.Normal);
                 // Back simply finishes this activity, returning to whichever screen started it.
                 imbToolBarBack.Click += imbToolBarBack_Click;
                 

@@ -63,21 +63,21 @@ namespace Welnetec.Droid
                 // The custom font asset named by the FontName string resource is loaded once and
                 // applied to each label and button, since the layout does not set it.
                 Typeface androidFont = Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.FontName));
-                lblToolBarTitle.SetTypeface(androidFont, 0);
-                btnNotifications.SetTypeface(androidFont, 0);
-                btnMyFavoritesAds.SetTypeface(androidFont, 0);
-                lblAdMangement.SetTypeface(androidFont, 0);
-                btnInsertAnAd.SetTypeface(androidFont, 0);
-                btnUpdateAnAd.SetTypeface(androidFont, 0);
-                btnRenewSubscribe.SetTypeface(androidFont, 0);
-                lblMyAccount.SetTypeface(androidFont, 0);
-                btnEditProfile.SetTypeface(androidFont, 0);
-                btnProfilePhoto.SetTypeface(androidFont, 0);
-                btnChangeMobileNumber.SetTypeface(androidFont, 0);
-                btnChangePassword.SetTypeface(androidFont, 0);
-                btnLanguage.SetTypeface(androidFont, 0);
-                btnContactUs.SetTypeface(androidFont, 0);
-                btnLogOut.SetTypeface(androidFont, 0);
+                lblToolBarTitle.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnNotifications.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnMyFavoritesAds.SetTypeface(androidFont, TypefaceStyle.Normal);
+                lblAdMangement.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnInsertAnAd.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnUpdateAnAd.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnRenewSubscribe.SetTypeface(androidFont, TypefaceStyle.Normal);
+                lblMyAccount.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnEditProfile.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnProfilePhoto.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnChangeMobileNumber.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnChangePassword.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnLanguage.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnContactUs.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnLogOut.SetTypeface(androidFont, TypefaceStyle.Normal);
 
                 // Handlers are attached only after every FindViewById; a view missing from the
                 // layout throws earlier, the catch swallows it, and no buttons respond.
@@ -266,8 +266,7 @@ namespace Welnetec.Droid
             try
             {
                 View view = LayoutInflater.Inflate(Resource.Layout.AlertDialog, null);
-                // The numeric argument is passed straight through as the dialog theme resource id.
-                Android.App.AlertDialog builder = new Android.App.AlertDialog.Builder(this, 2131362194).Create();
+                Android.App.AlertDialog builder = new Android.App.AlertDialog.Builder(this, Resource.Style.DialogTheme).Create();
                 builder.SetView(view);
                 // Outside taps do not close the dialog, so the user must pick Yes or No.
                 builder.SetCanceledOnTouchOutside(false);
@@ -281,11 +280,11 @@ namespace Welnetec.Droid
                 Button btnBottom = view.FindViewById<Button>(Resource.Id.btnBottom);
 
                 Typeface androidFont = Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.FontName));
-                lblMore.SetTypeface(androidFont, 0);
-                lblMessage.SetTypeface(androidFont, 0);
-                btnTop.SetTypeface(androidFont, 0);
-                btnCenter.SetTypeface(androidFont, 0);
-                btnBottom.SetTypeface(androidFont, 0);
+                lblMore.SetTypeface(androidFont, TypefaceStyle.Normal);
+                lblMessage.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnTop.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnCenter.SetTypeface(androidFont, TypefaceStyle.Normal);
+                btnBottom.SetTypeface(androidFont, TypefaceStyle.Normal);
 
                 if (AlertType == "ConfirmLogOut")
                 {
