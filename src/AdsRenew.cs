@@ -98,7 +98,7 @@ namespace Welnetec.Droid
                    var ws = new Welnetec.Droid.DT.WSDB();
 
                    ws.RenewAdCompleted += ws_RenewAdCompleted;
-                   ws.RenewAdAsync(Resources.GetString(Resource.String.WSUser).ToString(), Resources.GetString(Resource.String.WSPassword).ToString()
+                   ws.RenewAdAsync(Resources.GetString(Resource.String.WSUser), Resources.GetString(Resource.String.WSPassword)
                                   , AdID, Days.ToString());
 
                }

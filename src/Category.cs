@@ -45,7 +45,7 @@ namespace Welnetec.Droid
                 imbToolBarBack.Click += imbToolBarBack_Click;
 
                 var ws = new Welnetec.Droid.DT.WSDB();
-                ws.GetCategoriesAsync(Resources.GetString(Resource.String.WSUser).ToString(), Resources.GetString(Resource.String.WSPassword).ToString(), "16", LngID, "0");
+                ws.GetCategoriesAsync(Resources.GetString(Resource.String.WSUser), Resources.GetString(Resource.String.WSPassword), "16", LngID, "0");
                 ws.GetCategoriesCompleted += Ws_GetCategoriesCompleted;
             }
             catch { }

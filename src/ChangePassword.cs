@@ -103,7 +103,7 @@ namespace Welnetec.Droid
                {
                    var ws = new Welnetec.Droid.DT.WSDB();
                    ws.ChangePasswordCompleted += ws_ChangePasswordCompleted;
-                   ws.ChangePasswordAsync(Resources.GetString(Resource.String.WSUser).ToString(), Resources.GetString(Resource.String.WSPassword).ToString()
+                   ws.ChangePasswordAsync(Resources.GetString(Resource.String.WSUser), Resources.GetString(Resource.String.WSPassword)
                                         , ProfileID, txtCurrentPassword.Text, txtNewPassword.Text);
                }
                else

@@ -69,11 +69,9 @@ namespace Welnetec.Droid
                 EditText txtMessage = FindViewById<EditText>(Resource.Id.txtMessage);
                 WebView webView = FindViewById<WebView>(Resource.Id.webView);
 
-                var DTItems = e.Result;
-
                 // Only the first item is shown because of the break; an empty result leaves the
                 // page blank with no message.
-                foreach (var item in DTItems)
+                foreach (var item in e.Result)
                 {
                     String Details = item.Details;
                     if (LngID == "2")

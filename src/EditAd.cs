@@ -192,7 +192,6 @@ namespace Welnetec.Droid
         {
             try
             {
-                LayoutInflater LayoutInflater = this.LayoutInflater;
                 View _dialogView = LayoutInflater.Inflate(Resource.Layout.AlertDialog, null);
 
                 AlertDialog builder = new AlertDialog.Builder(this, Resource.Style.AlertDialogTheme).Create();
@@ -549,7 +548,6 @@ namespace Welnetec.Droid
         {
             try
             {
-                LayoutInflater LayoutInflater = this.LayoutInflater;
                 View _dialogView = LayoutInflater.Inflate(Resource.Layout.AlertDialog, null);
 
                 AlertDialog builder = new AlertDialog.Builder(this, Resource.Style.AlertDialogTheme).Create();

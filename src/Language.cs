@@ -26,8 +26,8 @@ namespace Welnetec.Droid
 
         ImageButton imbToolBarBack = FindViewById<ImageButton>(Resource.Id.imbToolBarBack);
         TextView txtToolBar = FindViewById<TextView>(Resource.Id.txtToolBar);
-        Button btnArabic = (Button)FindViewById(Resource.Id.btnArabic);
-        Button btnEnglish = (Button)FindViewById(Resource.Id.btnEnglish);
+        Button btnArabic = FindViewById<Button>(Resource.Id.btnArabic);
+        Button btnEnglish = FindViewById<Button>(Resource.Id.btnEnglish);
 
         Android.Graphics.Typeface tfLight = Android.Graphics.Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.Font_Regular));
         txtToolBar.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);

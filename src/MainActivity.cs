@@ -142,7 +142,7 @@ namespace Welnetec.Droid
                 // The process-wide Java default locale is changed as well as this context's
                 // resources, affecting locale-sensitive formatting everywhere.
                 Java.Util.Locale.Default = locale;
-                var config = new Android.Content.Res.Configuration { Locale = locale }; ;
+                var config = new Android.Content.Res.Configuration { Locale = locale };
                 // The configuration is applied before StartActivity so the next screen inflates
                 // its strings in the chosen language.
                 BaseContext.Resources.UpdateConfiguration(config, BaseContext.Resources.DisplayMetrics);
