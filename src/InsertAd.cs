@@ -42,10 +42,10 @@ namespace Welnetec.Droid
         EditText etxTitle = FindViewById<EditText>(Resource.Id.etxTitle);
         EditText etxDescription = FindViewById<EditText>(Resource.Id.etxDescription);
 
-        Android.Graphics.Typeface tfLight = Android.Graphics.Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.Font_Regular));
-        txtToolBar.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnCategory.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnSubCategory.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
+        Android.Graphics.Typeface tfRegular = Android.Graphics.Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.Font_Regular));
+        txtToolBar.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnCategory.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnSubCategory.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
 
         imbToolBarCancel.Click += imbToolBarCancel_Click;
         imbToolBarSave.Click += imbToolBarSave_Click;
@@ -198,12 +198,12 @@ namespace Welnetec.Droid
         Button btnNeutral = layout.FindViewById<Button>(Resource.Id.neutralButton);
         Button btnNegative = layout.FindViewById<Button>(Resource.Id.negativeButton);
 
-        Android.Graphics.Typeface tfLight = Android.Graphics.Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.Font_Regular));
-        txtTitle.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        txtMessage.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnPositive.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnNeutral.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnNegative.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
+        Android.Graphics.Typeface tfRegular = Android.Graphics.Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.Font_Regular));
+        txtTitle.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        txtMessage.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnPositive.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnNeutral.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnNegative.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
         if (AlertType == "ConfirmCancel")
         {
           txtTitle.Text = Resources.GetString(Resource.String.AlertType_Information);

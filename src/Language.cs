@@ -29,10 +29,10 @@ namespace Welnetec.Droid
         Button btnArabic = FindViewById<Button>(Resource.Id.btnArabic);
         Button btnEnglish = FindViewById<Button>(Resource.Id.btnEnglish);
 
-        Android.Graphics.Typeface tfLight = Android.Graphics.Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.Font_Regular));
-        txtToolBar.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnArabic.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnEnglish.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
+        Android.Graphics.Typeface tfRegular = Android.Graphics.Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.Font_Regular));
+        txtToolBar.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnArabic.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnEnglish.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
 
         imbToolBarBack.Click += imbToolBarBack_Click;
         btnArabic.Click += btnLanguage_Click;

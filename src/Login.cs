@@ -72,25 +72,25 @@ namespace Welnetec.Droid
         TelephonyManager tM = (TelephonyManager)GetSystemService(Context.TelephonyService);
         Spinner sCountryCode = FindViewById<Spinner>(Resource.Id.sCountryCode);
 
-        int iRet = 0;
+        int iIndex = 0;
         foreach (DT_Countries C in lstCountry)
         {
-          iRet++;
+          iIndex++;
           if (C.CountryISO.ToLower() == tM.NetworkCountryIso.ToLower())
           {
-            sCountryCode.SetSelection(iRet);
+            sCountryCode.SetSelection(iIndex);
             break;
           }
         }
         if (sCountryCode.SelectedItemPosition == 0)
         {
-          iRet = 0;
+          iIndex = 0;
           foreach (DT_Countries C in lstCountry)
           {
-            iRet++;
+            iIndex++;
             if (C.CountryISO.ToLower() == "jo")
             {
-              sCountryCode.SetSelection(iRet);
+              sCountryCode.SetSelection(iIndex);
               break;
             }
           }
@@ -118,9 +118,9 @@ namespace Welnetec.Droid
           };
           lstCountry.Add(objCountry);
         }
-        ArrayAdapter<string> Type = new ArrayAdapter<string>(this, Resource.Drawable.adapter, CountryCode);
-        Type.SetDropDownViewResource(Resource.Drawable.adapter_dropdown);
-        sCountryCode.Adapter = Type;
+        ArrayAdapter<string> adpCountry = new ArrayAdapter<string>(this, Resource.Drawable.adapter, CountryCode);
+        adpCountry.SetDropDownViewResource(Resource.Drawable.adapter_dropdown);
+        sCountryCode.Adapter = adpCountry;
 
         SetUserCountryInfo();
       }
@@ -247,12 +247,12 @@ namespace Welnetec.Droid
         Button btnNeutral = layout.FindViewById<Button>(Resource.Id.neutralButton);
         Button btnNegative = layout.FindViewById<Button>(Resource.Id.negativeButton);
 
-        Android.Graphics.Typeface tfLight = Android.Graphics.Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.Font_Regular));
-        txtTitle.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        txtMessage.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnPositive.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnNeutral.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
-        btnNegative.SetTypeface(tfLight, Android.Graphics.TypefaceStyle.Normal);
+        Android.Graphics.Typeface tfRegular = Android.Graphics.Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.Font_Regular));
+        txtTitle.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        txtMessage.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnPositive.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnNeutral.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
+        btnNegative.SetTypeface(tfRegular, Android.Graphics.TypefaceStyle.Normal);
         if (AlertType == "WrongMobileNo")
         {
           txtMessage.Text = Resources.GetString(Resource.String.WrongMobileNo);
