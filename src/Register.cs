@@ -22,7 +22,7 @@ namespace Welnetec.Droid
     {
 
         string LngID;
-        bool IsFirstLoad;
+        bool IsLoaded;
         List<DT_Countries> lstCountry = new List<DT_Countries>();
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -170,18 +170,18 @@ namespace Welnetec.Droid
 
                 spCountryCode.ItemSelected += sCountryCode_ItemSelected;
 
-                List<string> lstCountryNameAR = new List<string>();
-                List<string> lstNationalityNameAR = new List<string>();
+                List<string> lstCountryName = new List<string>();
+                List<string> lstNationalityName = new List<string>();
                 List<string> lstCountryCode = new List<string>();
-                lstCountryNameAR.Add(Resources.GetString(Resource.String.lblSelectCountry));
-                lstNationalityNameAR.Add(Resources.GetString(Resource.String.lblSelectNationality));
+                lstCountryName.Add(Resources.GetString(Resource.String.lblSelectCountry));
+                lstNationalityName.Add(Resources.GetString(Resource.String.lblSelectNationality));
                 lstCountryCode.Add(Resources.GetString(Resource.String.lblSelectCountry));
                 
 
                 foreach (DT_Countries con in e.Result)
                 {
-                    lstCountryNameAR.Add(con.Name);
-                    lstNationalityNameAR.Add(con.NationalityName);
+                    lstCountryName.Add(con.Name);
+                    lstNationalityName.Add(con.NationalityName);
                     lstCountryCode.Add(con.Name + "  (" + con.CountryCode + ")");
 
                     DT_Countries cou = new DT_Countries();
@@ -195,11 +195,11 @@ namespace Welnetec.Droid
 
                 
 
-                ArrayAdapter adapterCountry = new ArrayAdapter<string>(this, Resource.Layout.custom_spinner_row_item, lstCountryNameAR);
+                ArrayAdapter adapterCountry = new ArrayAdapter<string>(this, Resource.Layout.custom_spinner_row_item, lstCountryName);
                 adapterCountry.SetDropDownViewResource(Resource.Layout.custom_spinner_row_item_list);
                 spCountry.Adapter = adapterCountry;
 
-                ArrayAdapter adapterNationality = new ArrayAdapter<string>(this, Resource.Layout.custom_spinner_row_item, lstNationalityNameAR);
+                ArrayAdapter adapterNationality = new ArrayAdapter<string>(this, Resource.Layout.custom_spinner_row_item, lstNationalityName);
                 adapterNationality.SetDropDownViewResource(Resource.Layout.custom_spinner_row_item_list);
                 spNationality.Adapter = adapterNationality;
 
@@ -231,12 +231,12 @@ namespace Welnetec.Droid
 
                     FindViewById<EditText>(Resource.Id.txtCountryCode).Text = con.CountryCode;
 
-                    if (IsFirstLoad)
+                    if (IsLoaded)
                     {
                         txtMobile.RequestFocus();
                     }
 
-                    IsFirstLoad = true;
+                    IsLoaded = true;
 
 
                 }
@@ -260,11 +260,11 @@ namespace Welnetec.Droid
                 Spinner spMonthOfBirth = FindViewById<Spinner>(Resource.Id.spMonthOfBirth);
                 Spinner spDayOfBirth = FindViewById<Spinner>(Resource.Id.spDayOfBirth);
                 RadioGroup rgpGender = FindViewById<RadioGroup>(Resource.Id.rgpGender);
-                RadioButton rbtFemale = FindViewById<RadioButton>(rgpGender.CheckedRadioButtonId);
+                RadioButton rbtGender = FindViewById<RadioButton>(rgpGender.CheckedRadioButtonId);
                 EditText txtPassword = FindViewById<EditText>(Resource.Id.txtPassword);
 
                 string strError = "";
-                bool boonContinue = false;
+                bool blnContinue = false;
 
 
                 if (txtFirstName.Text.Trim().Length == 0)
@@ -349,16 +349,16 @@ namespace Welnetec.Droid
                 else
                 {
 
-                    boonContinue = true;
+                    blnContinue = true;
                 }
 
 
 
 
-                if (boonContinue)
+                if (blnContinue)
                 {
 
-                    DT_Countries CountryForBirth = lstCountry[spCountry.SelectedItemPosition - 1];
+                    DT_Countries Country = lstCountry[spCountry.SelectedItemPosition - 1];
 
                     DT_Countries NationalityCountry = lstCountry[spNationality.SelectedItemPosition - 1];
 
@@ -370,7 +370,7 @@ namespace Welnetec.Droid
                     string strGender;
 
 
-                    if (rbtFemale.Text == Resources.GetString(Resource.String.lblMale))
+                    if (rbtGender.Text == Resources.GetString(Resource.String.lblMale))
                     {
                         strGender = "1";
                     }
@@ -402,7 +402,7 @@ namespace Welnetec.Droid
                         txtLastName.Text.Trim(),
                         "",
                         txtMail.Text,
-                        CountryForBirth.CountryID,
+                        Country.CountryID,
                         NationalityCountry.CountryID,
                         strBirthDate,
                         strGender,
