@@ -147,41 +147,41 @@ namespace Welnetec.Droid
 
                TextView txtHeadline = ConfirmDialog.FindViewById<TextView>(Resource.Id.txtDialogHeadLine);
                TextView txtMessage = ConfirmDialog.FindViewById<TextView>(Resource.Id.txtDialogMessage);
-               Button Button1 = ConfirmDialog.FindViewById<Button>(Resource.Id.btnPositiveButton);
-               Button Button2 = ConfirmDialog.FindViewById<Button>(Resource.Id.btnNegativeButton);
-               Button Button3 = ConfirmDialog.FindViewById<Button>(Resource.Id.btnNeutralButton);
+               Button btnPositive = ConfirmDialog.FindViewById<Button>(Resource.Id.btnPositiveButton);
+               Button btnNegative = ConfirmDialog.FindViewById<Button>(Resource.Id.btnNegativeButton);
+               Button btnNeutral = ConfirmDialog.FindViewById<Button>(Resource.Id.btnNeutralButton);
                Typeface Font = Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.NormalFontStyle));
                txtHeadline.SetTypeface(Font, TypefaceStyle.Normal);
                txtMessage.SetTypeface(Font, TypefaceStyle.Normal);
-               Button1.SetTypeface(Font, TypefaceStyle.Normal);
-               Button2.SetTypeface(Font, TypefaceStyle.Normal);
-               Button3.SetTypeface(Font, TypefaceStyle.Normal);
+               btnPositive.SetTypeface(Font, TypefaceStyle.Normal);
+               btnNegative.SetTypeface(Font, TypefaceStyle.Normal);
+               btnNeutral.SetTypeface(Font, TypefaceStyle.Normal);
 
                if (AlertType == "ConfirmCancel")
                {
                    txtMessage.Text = Resources.GetString(Resource.String.ConfirmCancelOrder);
-                   Button1.Visibility = ViewStates.Visible;
-                   Button1.Text = Resources.GetString(Resource.String.PositiveResponse);
-                   Button3.Visibility = ViewStates.Visible;
-                   Button3.Text = Resources.GetString(Resource.String.NegativeResponse);
-                   Button1.Click += (object e, EventArgs s) =>
+                   btnPositive.Visibility = ViewStates.Visible;
+                   btnPositive.Text = Resources.GetString(Resource.String.PositiveResponse);
+                   btnNeutral.Visibility = ViewStates.Visible;
+                   btnNeutral.Text = Resources.GetString(Resource.String.NegativeResponse);
+                   btnPositive.Click += (object s, EventArgs e) =>
                    {
                        FinishAffinity();
                        Intent SearchResultsActivity = new Intent(this, typeof(SearchAdsLevel1));
                        SearchResultsActivity.PutExtra("LngID", LngID);
                        SearchResultsActivity.PutExtra("ProfileID", ProfileID);
                        StartActivity(SearchResultsActivity);
-                       Intent newIntent1 = new Intent(this, typeof(Options));
-                       newIntent1.PutExtra("LngID", LngID);
-                       newIntent1.PutExtra("ProfileID", ProfileID);
-                       StartActivity(newIntent1);
+                       Intent OptionsActivity = new Intent(this, typeof(Options));
+                       OptionsActivity.PutExtra("LngID", LngID);
+                       OptionsActivity.PutExtra("ProfileID", ProfileID);
+                       StartActivity(OptionsActivity);
                        Intent newIntent = new Intent(this, typeof(ProfileAds));
                        newIntent.PutExtra("LngID", LngID);
                        newIntent.PutExtra("ProfileID", ProfileID);
                        newIntent.PutExtra("DMLType", "2");
                        StartActivity(newIntent);
                    };
-                   Button3.Click += (object e, EventArgs s) =>
+                   btnNeutral.Click += (object s, EventArgs e) =>
                    {
                        builder.Dismiss();
                    };
@@ -189,19 +189,19 @@ namespace Welnetec.Droid
                else if (AlertType == "SuccessSave")
                {
                    txtMessage.Text = Resources.GetString(Resource.String.SuccessfulNumberOfDays) + " ("+ Days +") "+ Resources.GetString(Resource.String.SuccessfulDays) ;
-                   Button2.Visibility = ViewStates.Visible;
-                   Button2.Text = Resources.GetString(Resource.String.ButtonOk);
-                   Button2.Click += (object e, EventArgs s) =>
+                   btnNegative.Visibility = ViewStates.Visible;
+                   btnNegative.Text = Resources.GetString(Resource.String.ButtonOk);
+                   btnNegative.Click += (object s, EventArgs e) =>
                    {
                        FinishAffinity();
                        Intent SearchResultsActivity = new Intent(this, typeof(SearchAdsLevel1));
                        SearchResultsActivity.PutExtra("LngID", LngID);
                        SearchResultsActivity.PutExtra("ProfileID", ProfileID);
                        StartActivity(SearchResultsActivity);
-                       Intent newIntent1 = new Intent(this, typeof(Options));
-                       newIntent1.PutExtra("LngID", LngID);
-                       newIntent1.PutExtra("ProfileID", ProfileID);
-                       StartActivity(newIntent1);
+                       Intent OptionsActivity = new Intent(this, typeof(Options));
+                       OptionsActivity.PutExtra("LngID", LngID);
+                       OptionsActivity.PutExtra("ProfileID", ProfileID);
+                       StartActivity(OptionsActivity);
                        Intent newIntent = new Intent(this, typeof(ProfileAds));
                        newIntent.PutExtra("LngID", LngID);
                        newIntent.PutExtra("ProfileID", ProfileID);
@@ -212,9 +212,9 @@ namespace Welnetec.Droid
                else if (AlertType == "FaildSave")
                {
                    txtMessage.Text = Resources.GetString(Resource.String.MsgError);
-                   Button2.Visibility = ViewStates.Visible;
-                   Button2.Text = Resources.GetString(Resource.String.ButtonOk);
-                   Button2.Click += (object e, EventArgs s) => builder.Dismiss();
+                   btnNegative.Visibility = ViewStates.Visible;
+                   btnNegative.Text = Resources.GetString(Resource.String.ButtonOk);
+                   btnNegative.Click += (object s, EventArgs e) => builder.Dismiss();
                }
 
                builder.Show();

@@ -158,23 +158,23 @@ namespace Welnetec.Droid
 
                TextView txtHeadline = ConfirmDialog.FindViewById<TextView>(Resource.Id.txtDialogHeadLine);
                TextView txtMessage = ConfirmDialog.FindViewById<TextView>(Resource.Id.txtDialogMessage);
-               Button Button1 = ConfirmDialog.FindViewById<Button>(Resource.Id.btnPositiveButton);
-               Button Button2 = ConfirmDialog.FindViewById<Button>(Resource.Id.btnNegativeButton);
-               Button Button3 = ConfirmDialog.FindViewById<Button>(Resource.Id.btnNeutralButton);
+               Button btnPositive = ConfirmDialog.FindViewById<Button>(Resource.Id.btnPositiveButton);
+               Button btnNegative = ConfirmDialog.FindViewById<Button>(Resource.Id.btnNegativeButton);
+               Button btnNeutral = ConfirmDialog.FindViewById<Button>(Resource.Id.btnNeutralButton);
                Typeface Font = Typeface.CreateFromAsset(Assets, Resources.GetString(Resource.String.NormalFontStyle));
                txtHeadline.SetTypeface(Font, TypefaceStyle.Normal);
                txtMessage.SetTypeface(Font, TypefaceStyle.Normal);
-               Button1.SetTypeface(Font, TypefaceStyle.Normal);
-               Button2.SetTypeface(Font, TypefaceStyle.Normal);
-               Button3.SetTypeface(Font, TypefaceStyle.Normal);
+               btnPositive.SetTypeface(Font, TypefaceStyle.Normal);
+               btnNegative.SetTypeface(Font, TypefaceStyle.Normal);
+               btnNeutral.SetTypeface(Font, TypefaceStyle.Normal);
 
                if (AlertType == "InvalidPassword")
                {
                    txtHeadline.Text = Resources.GetString(Resource.String.OtherError);
                    txtMessage.Text = Resources.GetString(Resource.String.InvalidPassword);
-                   Button3.Visibility = ViewStates.Visible;
-                   Button3.Text = Resources.GetString(Resource.String.ButtonOk);
-                   Button3.Click += (object e, EventArgs s) =>
+                   btnNeutral.Visibility = ViewStates.Visible;
+                   btnNeutral.Text = Resources.GetString(Resource.String.ButtonOk);
+                   btnNeutral.Click += (object s, EventArgs e) =>
                    {
                        builder.Dismiss();
                    };
@@ -183,15 +183,15 @@ namespace Welnetec.Droid
                {
                    txtHeadline.Text = Resources.GetString(Resource.String.OtherError);
                    txtMessage.Text = Resources.GetString(Resource.String.WrongRepeatPassword);
-                   Button1.Visibility = ViewStates.Visible;
-                   Button1.Text = Resources.GetString(Resource.String.DialogCancelButton);
-                   Button3.Visibility = ViewStates.Visible;
-                   Button3.Text = Resources.GetString(Resource.String.DialogOkButton);
-                   Button1.Click += (object e, EventArgs s) =>
+                   btnPositive.Visibility = ViewStates.Visible;
+                   btnPositive.Text = Resources.GetString(Resource.String.DialogCancelButton);
+                   btnNeutral.Visibility = ViewStates.Visible;
+                   btnNeutral.Text = Resources.GetString(Resource.String.DialogOkButton);
+                   btnPositive.Click += (object s, EventArgs e) =>
                    {
                        builder.Dismiss();
                    };
-                   Button3.Click += (object e, EventArgs s) =>
+                   btnNeutral.Click += (object s, EventArgs e) =>
                    {
                        Finish();
                    };
@@ -200,15 +200,15 @@ namespace Welnetec.Droid
                {
                    txtHeadline.Text = Resources.GetString(Resource.String.OtherError);
                    txtMessage.Text =  Resources.GetString(Resource.String.WrongCurrentPassword);
-                   Button1.Visibility = ViewStates.Visible;
-                   Button1.Text = Resources.GetString(Resource.String.DialogCancelButton);
-                   Button3.Visibility = ViewStates.Visible;
-                   Button3.Text = Resources.GetString(Resource.String.DialogOkButton);
-                   Button1.Click += (object e, EventArgs s) =>
+                   btnPositive.Visibility = ViewStates.Visible;
+                   btnPositive.Text = Resources.GetString(Resource.String.DialogCancelButton);
+                   btnNeutral.Visibility = ViewStates.Visible;
+                   btnNeutral.Text = Resources.GetString(Resource.String.DialogOkButton);
+                   btnPositive.Click += (object s, EventArgs e) =>
                    {
                        builder.Dismiss();
                    };
-                   Button3.Click += (object e, EventArgs s) =>
+                   btnNeutral.Click += (object s, EventArgs e) =>
                    {
                        Finish();
                    };
@@ -217,9 +217,9 @@ namespace Welnetec.Droid
                {
                    txtHeadline.Text = Resources.GetString(Resource.String.AlertType_Information);
                    txtMessage.Text = Resources.GetString(Resource.String.SuccessfulChangePassword);
-                   Button2.Visibility = ViewStates.Visible;
-                   Button2.Text = Resources.GetString(Resource.String.ButtonOk);
-                   Button2.Click += (object e, EventArgs s) =>
+                   btnNegative.Visibility = ViewStates.Visible;
+                   btnNegative.Text = Resources.GetString(Resource.String.ButtonOk);
+                   btnNegative.Click += (object s, EventArgs e) =>
                    {
                        Finish();
                    };

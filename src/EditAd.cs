@@ -225,7 +225,7 @@ namespace Welnetec.Droid
                     btnRight.Visibility = ViewStates.Visible;
                     btnRight.Text = Resources.GetString(Resource.String.btnRightNo);
 
-                    btnLeft.Click += (object e, EventArgs s) =>
+                    btnLeft.Click += (object s, EventArgs e) =>
                     {
                         // Leaving the screen opens ProfileAds with the same language and profile
                         // and closes this screen, so back does not return to the editor.
@@ -236,7 +236,7 @@ namespace Welnetec.Droid
                         StartActivity(_intent);
                         Finish();
                     };
-                    btnRight.Click += (object e, EventArgs s) =>
+                    btnRight.Click += (object s, EventArgs e) =>
                     {
                         builder.Dismiss();
                     };
@@ -249,7 +249,7 @@ namespace Welnetec.Droid
 
                     // After a successful save, OK leaves for ProfileAds in the same way as
                     // confirming cancel.
-                    btnSingle.Click += (object e, EventArgs s) =>
+                    btnSingle.Click += (object s, EventArgs e) =>
                     {
                         Intent _intent = new Intent(this, typeof(ProfileAds));
                         _intent.PutExtra("LngID", LngID);
@@ -267,7 +267,7 @@ namespace Welnetec.Droid
 
                     // After a failed save, the dialog only closes and the edits stay in place for
                     // another try.
-                    btnSingle.Click += (object e, EventArgs s) =>
+                    btnSingle.Click += (object s, EventArgs e) =>
                     {
                         builder.Dismiss();
                     };
@@ -578,11 +578,11 @@ namespace Welnetec.Droid
                     btnRight.Visibility = ViewStates.Visible;
                     btnRight.Text = Resources.GetString(Resource.String.btnRightNo);
 
-                    btnLeft.Click += (object e, EventArgs s) =>
+                    btnLeft.Click += (object s, EventArgs e) =>
                     {
                         Finish();
                     };
-                    btnRight.Click += (object e, EventArgs s) =>
+                    btnRight.Click += (object s, EventArgs e) =>
                     {
                         builder.Dismiss();
                     };
@@ -593,7 +593,7 @@ namespace Welnetec.Droid
                     btnSingle.Visibility = ViewStates.Visible;
                     btnSingle.Text = Resources.GetString(Resource.String.btnWarningOk);
 
-                    btnSingle.Click += (object e, EventArgs s) =>
+                    btnSingle.Click += (object s, EventArgs e) =>
                     {
                         Finish();
                     };
@@ -606,7 +606,7 @@ namespace Welnetec.Droid
                     btnRight.Visibility = ViewStates.Visible;
                     btnRight.Text = Resources.GetString(Resource.String.btnWarningCancel);
 
-                    btnRight.Click += (object e, EventArgs s) =>
+                    btnRight.Click += (object s, EventArgs e) =>
                     {
                         builder.Dismiss();
                     };
